@@ -37,9 +37,6 @@ public class EnemyHealth : MonoBehaviour
             if (GameManager.instance.enemyNumbers <= 0)
             {
                 StartCoroutine(GameOver());
-                // Resetting the flag lets a dead enemy enter this block again and subtract itself
-                // a second time.
-                once = false;
             }
         }
     }

@@ -168,9 +168,8 @@ public class GameManager : MonoBehaviour
                     if ((int)currentTime != 0)
                     {
                         currentTime -= Time.deltaTime;
-                        // The custom format puts a colon before the last two digits, so 125 shows
-                        // as 1:25, not minutes and seconds.
-                        string time = currentTime.ToString("0:00");
+                        // Shown as minutes and two-digit seconds, so 125 shows as 2:05.
+                        string time = System.TimeSpan.FromSeconds(currentTime).ToString(@"m\:ss");
                         UIManager.instance.timeText.text = time.ToString();
                     }
                     else if ((int)currentTime == 0)
