@@ -44,7 +44,7 @@ public static class Host
                 default: Tap(words[0], rest); return;
             }
         }
-        catch (Exception e) when (!(e is OutOfMemoryException))
+        catch (Exception e)
         {
             Console.WriteLine("Can't do '" + line.Trim() + "': " + e.Message);
         }
