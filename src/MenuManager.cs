@@ -57,15 +57,21 @@ public class MenuManager : MonoBehaviour {
     private int temp_Cash;
     private int add_Cash;
 
+    // The music kept from an earlier visit to the menu.
+    static AudioSource kept_Music;
+
     private void Start() {
         Singleton();
         // Resets the time scale in case an earlier scene left the game paused.
         Time.timeScale = 1;
+        // Music still kept from an earlier visit stops, so the tracks don't stack.
+        if (kept_Music) Destroy(kept_Music.gameObject);
         menu_Music.Play();
         // The wait object is cached once and reused by every scene change from this menu.
         wfs = new WaitForSeconds(nextSceneTime);
         // Keeps the menu music playing across scene loads.
         DontDestroyOnLoad(menu_Music);
+        kept_Music = menu_Music;
         // A missing "PlayerCash" key reads as 0.
         playerCashText.text = PlayerPrefs.GetInt("PlayerCash").ToString();
         if (PlayerPrefs.GetInt("OneTime") == 1)
@@ -349,7 +355,7 @@ public class MenuManager : MonoBehaviour {
             Time.timeScale = 1;
             playerCashText.text = add_Cash.ToString();
         }
-        coin_Adding_Sound.Stop();
+        if (coin_Adding_Sound) coin_Adding_Sound.Stop();
         if (AudioListener.pause == true) AudioListener.pause = false;
     }
 

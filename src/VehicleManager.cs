@@ -375,7 +375,7 @@ public class VehicleManager : MonoBehaviour
             Time.timeScale = 1;
             playerCash.text = "" + add_Cash;
         }
-        coin_Adding_Sound.Stop();
+        if (coin_Adding_Sound) coin_Adding_Sound.Stop();
         // Clears a global audio pause so sounds play again after the animation.
         if (AudioListener.pause) {
             AudioListener.pause = false;

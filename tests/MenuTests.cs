@@ -22,6 +22,11 @@ public class MenuTests : Play
         Assert.Contains("interstitial requested", Printed());
         Engine.Load("VehicleSelection");
         Assert.True(GameObject.FindGameObjectWithTag("Menu").GetComponent<AudioSource>().isPlaying);
+        Menu().Training_Scene();
+        Wait(1.1f);
+        UIManager.instance.Main_Menu();
+        Wait(0.1f);
+        Assert.Single(Engine.objects, o => o.tag == "Menu");
     }
 
     [Fact]
