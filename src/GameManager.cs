@@ -42,6 +42,7 @@ public class GameManager : MonoBehaviour
     public int levelNum;
 
     bool gameStarted;
+    bool levelFailStarted;
 
     /// <summary>
     /// Keeps the first instance; any later copy destroys its own object.
@@ -163,6 +164,7 @@ public class GameManager : MonoBehaviour
             {
                 if (characterHealth.Health > 0)
                 {
+                    levelFailStarted = false;
                     // The timer counts while its whole-second part is nonzero; at 0.9 s the cast
                     // gives 0 and the level fails.
                     if ((int)currentTime != 0)
@@ -179,9 +181,10 @@ public class GameManager : MonoBehaviour
                         UIManager.instance.Level_Fail();
                     }
                 }
-                else if (characterHealth.Health <= 0)
+                else if (characterHealth.Health <= 0 && !levelFailStarted)
                 {
-                    // A new delayed fail coroutine starts each frame while health stays at zero.
+                    // One delayed fail coroutine for each death.
+                    levelFailStarted = true;
                     StartCoroutine(LevelFail());
                 }
             }

@@ -17,8 +17,5 @@ public class TPInputSenstivity : MonoBehaviour
         ThirdPersonInput tpinput = GetComponent<ThirdPersonInput>();
         tpinput.HorizontalRotateSpeed = 10 * _slider.value;
         tpinput.VerticalRotateSpeed = 5 * _slider.value;
-
-        tpinput.HorizontalRotateSpeed = 1;
-        tpinput.VerticalRotateSpeed = 1;
     }
 }

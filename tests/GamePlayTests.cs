@@ -71,12 +71,13 @@ public class GamePlayTests : Play
         Wait(0.2f);
         Assert.True(UIManager.instance.loseDialogue.activeSelf);
         var game = Level(2);
+        Printed();
         game.player.GetComponent<CharacterHealth>().Health = 0;
         Wait(3.9f);
         Assert.False(UIManager.instance.loseDialogue.activeSelf);
-        Wait(0.2f);
+        Wait(1);
         Assert.True(UIManager.instance.loseDialogue.activeSelf);
-        Assert.Contains("LevelFailed 3", Printed());
+        Assert.Single(Printed().Split('\n'), l => l.Contains("LevelFailed 3"));
     }
 
     [Fact]
@@ -184,12 +185,14 @@ public class GamePlayTests : Play
     public void Third_person_sensitivity_is_set_after_3_s_and_on_change()
     {
         var input = Level(2).player.GetComponent<ThirdPersonInput>();
+        var sensitivity = input.GetComponent<TPInputSenstivity>();
+        sensitivity._slider.value = 0.5f;
         Wait(2.9f);
         Assert.Equal(0, input.HorizontalRotateSpeed);
         Wait(0.2f);
-        Assert.Equal((1f, 1f), (input.HorizontalRotateSpeed, input.VerticalRotateSpeed));
-        input.HorizontalRotateSpeed = 5;
-        input.GetComponent<TPInputSenstivity>().onValueChanged();
-        Assert.Equal(1, input.HorizontalRotateSpeed);
+        Assert.Equal((5f, 2.5f), (input.HorizontalRotateSpeed, input.VerticalRotateSpeed));
+        sensitivity._slider.value = 0.8f;
+        sensitivity.onValueChanged();
+        Assert.Equal((8f, 4f), (input.HorizontalRotateSpeed, input.VerticalRotateSpeed));
     }
 }
