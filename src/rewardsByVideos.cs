@@ -19,7 +19,8 @@ public class rewardsByVideos : MonoBehaviour
 
 	string ppVids = "ppVids";
 	/// <summary>
-	/// Seeds bundle 1's video counter to 3 only on first launch, while the marker key is absent.
+	/// Seeds the video counters, bundle 1 to 3 and bundle 2 to 6, only on first launch, while the
+	/// marker key is absent.
 	/// </summary>
 	private void oneTimeOnly() 
 	{
@@ -29,6 +30,7 @@ public class rewardsByVideos : MonoBehaviour
 			PlayerPrefs.SetInt (keyString, 10);
 
 			PlayerPrefs.SetInt (ppVids + 1, 3);
+			PlayerPrefs.SetInt (ppVids + 2, 6);
     	}
 
 	}

@@ -31,6 +31,8 @@ public class CashBundleTests : Play
         Assert.Equal(1100, PlayerPrefs.GetInt("PlayerCash"));
         Assert.Equal("WATCH 3 VIDEOS", rewards.texts_[1].text);
         Assert.Equal("1000 Cash", rewards.rewarded_Cash_Text.text);
+        for (int i = 0; i < 5; i++) rewards.functionVideo(2);
+        Assert.Equal(1100, PlayerPrefs.GetInt("PlayerCash"));
         rewards.functionVideo(2);
         Assert.Equal(6100, PlayerPrefs.GetInt("PlayerCash"));
         Wait(7);
