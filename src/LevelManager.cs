@@ -92,6 +92,7 @@ public class LevelManager : MonoBehaviour
             Debug.Log("Unlocking Level: " + levelNum);
             levelBTN[levelNum].GetComponent<Button>().interactable = true;
             levelBTN[levelNum].transform.GetChild(2).gameObject.SetActive(false);
+            levelBTN[levelNum].transform.GetChild(0).gameObject.SetActive(false);
         }
     }
 
@@ -205,6 +206,7 @@ public class LevelManager : MonoBehaviour
             PlayerPrefs.SetInt("UnlockLevel" + i, 1);
             levelBTN[i].GetComponent<Button>().interactable = true;
             levelBTN[i].transform.GetChild(0).gameObject.SetActive(false);
+            levelBTN[i].transform.GetChild(2).gameObject.SetActive(false);
         }
         unlock_One_Level_BTN.SetActive(false);
         unlock_All_Level_BTN.SetActive(false);

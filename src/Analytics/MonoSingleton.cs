@@ -15,7 +15,7 @@ namespace Analytics
         {
             get
             {
-                // After any instance is destroyed, returns null rather than recreating one.
+                // Once the application quits, returns null rather than recreating one.
                 if (s_IsDestroyed)
                     return null;
 
@@ -40,13 +40,15 @@ namespace Analytics
 
         protected virtual void OnDestroy()
         {
-            if (s_Instance)
+            // Only the singleton itself clears the instance; a later access finds or creates another.
+            if (s_Instance == this)
             {
-                // Destroys only the component, not its GameObject.
-                Destroy(s_Instance);
+                s_Instance = null;
             }
+        }
 
-            s_Instance = null;
+        private void OnApplicationQuit()
+        {
             s_IsDestroyed = true;
         }
     }
