@@ -75,7 +75,7 @@ public class GamePlayTests : Play
         game.player.GetComponent<CharacterHealth>().Health = 0;
         Wait(3.9f);
         Assert.False(UIManager.instance.loseDialogue.activeSelf);
-        Wait(1);
+        Wait(0.2f);
         Assert.True(UIManager.instance.loseDialogue.activeSelf);
         Assert.Single(Printed().Split('\n'), l => l.Contains("LevelFailed 3"));
     }
