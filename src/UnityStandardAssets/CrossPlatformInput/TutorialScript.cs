@@ -19,13 +19,13 @@ public class TutorialScript : MonoBehaviour {
 	public GameObject AimButton;
 	public GameObject ShootButton;
 
-	private bool flag1, flag2,flag3;
+	private bool jumpPending, aimPending,moveForwardPending;
 
 	void Start()
 	{
-		flag1 = true;
-		flag2 = true;
-		flag3 = true;
+		jumpPending = true;
+		aimPending = true;
+		moveForwardPending = true;
 
 
 
@@ -33,7 +33,7 @@ public class TutorialScript : MonoBehaviour {
 		if (PlayerPrefs.GetInt("LevelSelected") == 0) 
 		{
 			// Invoke finds methods by name; renaming a target breaks it without a compile error.
-			Invoke ("MyFun1", TimeToOnJoyStick);
+			Invoke ("JoystickOn", TimeToOnJoyStick);
 
 			JumpButton.SetActive (false);
 			AimButton.SetActive (false);
@@ -43,14 +43,14 @@ public class TutorialScript : MonoBehaviour {
 
 	void Update()
 	{
-		if (global::GameManager.instance.enemyNumbers == 3 && flag3)
+		if (global::GameManager.instance.enemyNumbers == 3 && moveForwardPending)
 		{
-			flag3 = false;
-			MyFun2 ();
+			moveForwardPending = false;
+			MoveForwardOn ();
 		}
 	}
 
-	void MyFun1()
+	void JoystickOn()
 	{
 		JoystickPanel.SetActive (true);
 
@@ -64,23 +64,23 @@ public class TutorialScript : MonoBehaviour {
 
 		Time.timeScale = 1;
 
-		Invoke ("Dummy1", 2f);
+		Invoke ("NowMoveOn", 2f);
 	}
 
 	void OnTriggerEnter(Collider obj)
 	{
 		// Matched by GameObject name; each flag makes its prompt show only once.
-		if (obj.gameObject.name == "Tutorial Jump" && flag1) 
+		if (obj.gameObject.name == "Tutorial Jump" && jumpPending) 
 		{
-			flag1 = false;
+			jumpPending = false;
 			JumpPanel.SetActive (true);
 
 			JumpButton.SetActive (true);
 			Time.timeScale = 0;
 		}
-		if (obj.gameObject.name == "Tutorial Aim" && flag2) 
+		if (obj.gameObject.name == "Tutorial Aim" && aimPending) 
 		{
-			flag2 = false;
+			aimPending = false;
 			AimPanel.SetActive (true);
 			AimButton.SetActive (true);
 			Time.timeScale = 0;
@@ -117,26 +117,26 @@ public class TutorialScript : MonoBehaviour {
 		Time.timeScale = 1;
 	}
 
-	void MyFun2()
+	void MoveForwardOn()
 	{
 		MoveForwardDialog.SetActive (true);
 
-		Invoke ("MyFun3", 3);
+		Invoke ("MoveForwardOff", 3);
 	}
 
-	void MyFun3()
+	void MoveForwardOff()
 	{
 		MoveForwardDialog.SetActive (false);
 	}
 
-	void Dummy1()
+	void NowMoveOn()
 	{
 		NowMoveDialog.SetActive (true);
 
-		Invoke ("Dummy2", 3);
+		Invoke ("NowMoveOff", 3);
 	}
 
-	void Dummy2()
+	void NowMoveOff()
 	{
 		NowMoveDialog.SetActive (false);
 	}
