@@ -54,8 +54,8 @@ public class MenuManager : MonoBehaviour {
     private int rewarded_Video_Num;
 
     private int cash;
-    private int temp_Cash;
-    private int add_Cash;
+    private int added_Cash;
+    private int shown_Cash;
 
     // The music kept from an earlier visit to the menu.
     static AudioSource kept_Music;
@@ -326,7 +326,7 @@ public class MenuManager : MonoBehaviour {
         // The saved total is read here, so the grant must already be written to PlayerPrefs before
         // this call.
         cash = PlayerPrefs.GetInt("PlayerCash");
-        temp_Cash = addCash;
+        added_Cash = addCash;
         StartCoroutine(Cash_Animation());
     }
 
@@ -339,21 +339,21 @@ public class MenuManager : MonoBehaviour {
         Time.timeScale = 1;
         yield return new WaitForSeconds(0.12f);
         Time.timeScale = 1;
-        add_Cash = Mathf.Abs(cash - temp_Cash);
-        Debug.Log("Add Cash: " + add_Cash);
-        // The end value equals the saved cash whenever the saved cash is at least temp_Cash. The
+        shown_Cash = Mathf.Abs(cash - added_Cash);
+        Debug.Log("Add Cash: " + shown_Cash);
+        // The end value equals the saved cash whenever the saved cash is at least added_Cash. The
         // loop stops only on an exact match, so the start and end values must differ by a multiple
         // of 5.
-        while (add_Cash != temp_Cash + Mathf.Abs(cash - temp_Cash)) {
+        while (shown_Cash != added_Cash + Mathf.Abs(cash - added_Cash)) {
             Time.timeScale = 1;
             yield return new WaitForSeconds(0.00025f);
             if (coin_Adding_Sound)
             {
                 coin_Adding_Sound.Play();
             }
-            add_Cash += 5;
+            shown_Cash += 5;
             Time.timeScale = 1;
-            playerCashText.text = add_Cash.ToString();
+            playerCashText.text = shown_Cash.ToString();
         }
         if (coin_Adding_Sound) coin_Adding_Sound.Stop();
         if (AudioListener.pause == true) AudioListener.pause = false;

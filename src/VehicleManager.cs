@@ -35,8 +35,8 @@ public class VehicleManager : MonoBehaviour
     public AudioSource coin_Adding_Sound;
     private int rewarded_Video_Num;
     private int cash;
-    private int temp_Cash;
-    private int add_Cash;
+    private int added_Cash;
+    private int shown_Cash;
 
     void Singleton()
     {
@@ -351,7 +351,7 @@ public class VehicleManager : MonoBehaviour
         // WaitForSeconds in Cash_Animation uses scaled time and would never finish at scale 0.
         Time.timeScale = 1;
         cash = PlayerPrefs.GetInt("PlayerCash");
-        temp_Cash = addCash;
+        added_Cash = addCash;
         StartCoroutine(Cash_Animation());
     }
     private IEnumerator Cash_Animation() {
@@ -361,9 +361,9 @@ public class VehicleManager : MonoBehaviour
         // The counter starts at the old total. With cash 1100 and addCash 100 it starts at 1000
         // and stops at 1100 after 20 steps of 5. The loop ends only on an exact match, so the
         // added amount needs to be a multiple of 5.
-        add_Cash = Mathf.Abs(cash - temp_Cash);
-        Debug.Log("Add Cash: "+add_Cash);
-        while (add_Cash != (temp_Cash + Mathf.Abs(cash - temp_Cash))) {
+        shown_Cash = Mathf.Abs(cash - added_Cash);
+        Debug.Log("Add Cash: "+shown_Cash);
+        while (shown_Cash != (added_Cash + Mathf.Abs(cash - added_Cash))) {
             Time.timeScale = 1;
             // A wait shorter than a frame resumes on the next frame, so the counter climbs about 5
             // per frame.
@@ -371,9 +371,9 @@ public class VehicleManager : MonoBehaviour
             if (coin_Adding_Sound) {
                 coin_Adding_Sound.Play();
             }
-            add_Cash += 5;
+            shown_Cash += 5;
             Time.timeScale = 1;
-            playerCash.text = "" + add_Cash;
+            playerCash.text = "" + shown_Cash;
         }
         if (coin_Adding_Sound) coin_Adding_Sound.Stop();
         // Clears a global audio pause so sounds play again after the animation.
