@@ -172,7 +172,7 @@ public class GameManager : MonoBehaviour
                         currentTime -= Time.deltaTime;
                         // Shown as minutes and two-digit seconds, so 125 shows as 2:05.
                         string time = System.TimeSpan.FromSeconds(currentTime).ToString(@"m\:ss");
-                        UIManager.instance.timeText.text = time.ToString();
+                        UIManager.instance.timeText.text = time;
                     }
                     else if ((int)currentTime == 0)
                     {

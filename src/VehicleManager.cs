@@ -152,8 +152,7 @@ public class VehicleManager : MonoBehaviour
             {
                 PlayerPrefs.SetInt("UnlockPlayer" + currentPlayerIndex, 1);
                 GVAnalyticsManager.instance.LogEvent(GVAnalyticsManager.GVAnalyticsEvent.PlayerPurchased, currentPlayerIndex + 1);
-                int cash = PlayerPrefs.GetInt("PlayerCash") - playersPrice[currentPlayerIndex];
-                PlayerPrefs.SetInt("PlayerCash", cash);
+                PlayerPrefs.SetInt("PlayerCash", PlayerPrefs.GetInt("PlayerCash") - playersPrice[currentPlayerIndex]);
                 playerCash.text = "" + PlayerPrefs.GetInt("PlayerCash");
                 Check_Character_Unlock();
             }
